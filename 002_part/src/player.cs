@@ -102,8 +102,8 @@ public class player : MonoBehaviour {
 		float moveVertical = Input.GetAxis ("Mouse Y");
 		
 		if (CheckMobile ()) {
-			moveHorizontal = joyStick.GetAxis("Move", VJAxis.X);
-			moveVertical = joyStick.GetAxis("Move", VJAxis.Y);
+			moveHorizontal = joyStick.GetAxis("Move", VJAxis.Horizontal);
+			moveVertical = joyStick.GetAxis("Move", VJAxis.Vertical);
 		}
 		transform.Translate(0, moveVertical  * Time.deltaTime * Yspeed,  moveHorizontal  * Time.deltaTime * -Xspeed);
 		
