@@ -146,6 +146,11 @@ namespace UnityEngine
             return null;
         }
 
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Host.objects.FindAll(o => o.tag == tag && o.inScene && o.activeInHierarchy).ToArray();
+        }
+
         public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject o in Host.objects)
