@@ -19,12 +19,12 @@ public class ConstrainMotion : MonoBehaviour
 		// Get the current velocity of the rigidbody
 		Vector3 velocityLocal = transform.InverseTransformDirection (rigidbody.velocity);
 			
-		// Remove the x, y or z velocity to prevent movement in that direction	
-		if (!xMotion)
+		// Keep only the x, y or z velocity of the locked axes, to be cancelled below
+		if (xMotion)
 			velocityLocal.x = 0;
-		if (!yMotion)
+		if (yMotion)
 			velocityLocal.y = 0;
-		if (!zMotion)
+		if (zMotion)
 			velocityLocal.z = 0;
 		
 		// Apply the updated velocity
