@@ -66,15 +66,7 @@ public static class Levels
 
         GameObject enemyPrefab = Prefab("enemy", "enemy", new Vector3(1f, 0.6f, 2f), false);
         enemy enemyScript = enemyPrefab.AddComponent<enemy>();
-        EnemyParts(enemyPrefab);
-        enemyScript.bullet = enemyBullet;
-        enemyScript.bulletPlace = enemyPrefab.transform.Find("bulletPlace");
-        enemyScript.lifeBar = enemyPrefab.transform.Find("lifeBar").gameObject;
-        enemyScript.sparks = sparks;
-        enemyScript.explosionSound = explosionSound;
-        enemyScript.bulletSound = Host.MakeClip("enemyShot", 0.2f);
-        enemyScript.impact = Host.MakeClip("impact", 0.2f);
-        Set(enemyScript, "explosionPrefab", explosion);
+        EnemyParts(enemyScript, enemyBullet, sparks, explosionSound, explosion);
         foreach (string bonus in new[] { "rocketBonus", "bulletSpeedBonus", "capsuleBonus", "healthBonus", "lifeBonus" })
         {
             GameObject bonusPrefab = Prefab(bonus, bonus, new Vector3(0.5f, 0.5f, 2f), true);
@@ -83,16 +75,7 @@ public static class Levels
         }
 
         GameObject bigEnemyPrefab = Prefab("bigEnemy", "bigEnemy", new Vector3(2f, 1.2f, 2f), false);
-        bigEnemy boss = bigEnemyPrefab.AddComponent<bigEnemy>();
-        EnemyParts(bigEnemyPrefab);
-        boss.bullet = enemyBullet;
-        boss.bulletPlace = bigEnemyPrefab.transform.Find("bulletPlace");
-        boss.lifeBar = bigEnemyPrefab.transform.Find("lifeBar").gameObject;
-        boss.sparks = sparks;
-        boss.explosionSound = explosionSound;
-        boss.bulletSound = Host.MakeClip("bossShot", 0.2f);
-        boss.impact = Host.MakeClip("impact", 0.2f);
-        Set(boss, "explosionPrefab", explosion);
+        EnemyParts(bigEnemyPrefab.AddComponent<bigEnemy>(), enemyBullet, sparks, explosionSound, explosion);
 
         GameObject bullet = Prefab("bullet", "bullet", new Vector3(0.2f, 0.2f, 0.2f), true);
         bullet.AddComponent<playerBullet>();
@@ -186,12 +169,19 @@ public static class Levels
         return aircraft;
     }
 
-    /// <summary>An enemy's sound source, the bulletPlace ahead of it on the left and its lifeBar.</summary>
-    static void EnemyParts(GameObject enemyObject)
+    /// <summary>An enemy's sound source, its bulletPlace ahead of it on the left, its lifeBar and the prefabs it uses.</summary>
+    static void EnemyParts(MonoBehaviour foe, GameObject enemyBullet, GameObject sparks, GameObject explosionSound, GameObject explosion)
     {
+        GameObject enemyObject = foe.gameObject;
         enemyObject.AddComponent<AudioSource>();
-        Child(enemyObject, "bulletPlace", new Vector3(-0.8f * enemyObject.GetComponent<Collider>().size.x, 0f, 0f));
-        Child(enemyObject, "lifeBar", new Vector3(0f, 0.6f, 0f));
+        Set(foe, "bulletPlace", Child(enemyObject, "bulletPlace", new Vector3(-0.8f * enemyObject.GetComponent<Collider>().size.x, 0f, 0f)).transform);
+        Set(foe, "lifeBar", Child(enemyObject, "lifeBar", new Vector3(0f, 0.6f, 0f)));
+        Set(foe, "bullet", enemyBullet);
+        Set(foe, "sparks", sparks);
+        Set(foe, "explosionSound", explosionSound);
+        Set(foe, "explosionPrefab", explosion);
+        Set(foe, "bulletSound", Host.MakeClip("enemyShot", 0.2f));
+        Set(foe, "impact", Host.MakeClip("impact", 0.2f));
     }
 
     static void Camera(string name, Vector3 position)

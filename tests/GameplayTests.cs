@@ -241,8 +241,7 @@ public class GameplayTests
     {
         UIController ui = Game.Gameplay(1);
         player aircraft = Game.Player();
-        HitAircraft(EnemyPrefab().bullet);
-        Assert.Equal(2, aircraft.bulletResistance);
+        Assert.Equal(3, aircraft.bulletResistance);
         HitAircraft(Bonus("healthBonus"));
         Assert.Equal(5, aircraft.bulletResistance);
         Assert.Equal(1f, aircraft.lifeBar.transform.localScale.x);

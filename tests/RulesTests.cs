@@ -49,7 +49,7 @@ public class RulesTests
 
     [Theory]
     [InlineData(1, "10.0")]
-    [InlineData(31, "9.5")]
+    [InlineData(3, "9.9")]
     [InlineData(600, "-0.0")]
     [InlineData(660, "-1.0")]
     public void CountDownShowsTheSecondsLeftTruncatedToThousandthsWithOneDecimal(int frames, string text)
