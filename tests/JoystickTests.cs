@@ -150,8 +150,9 @@ public class JoystickTests
             new[] { Toggle("Mode", new Rect(600, 50, 80, 80)) });
         Touch(0, 200, 200, TouchPhase.Began);
         Touch(0, 300, 200, TouchPhase.Moved);
-        string[] drawn = Host.labels.ConvertAll(l => l.Key + " " + (l.Value is string ? l.Value : l.Value == joystick.analogPads[0].analogPadFrame ? "frame"
-            : l.Value == joystick.analogPads[0].analogPadLever ? "lever" : l.Value == joystick.toggles[0].appearanceOFF ? "off" : "button")).ToArray();
+        Dictionary<object, string> names = new Dictionary<object, string> { { joystick.analogPads[0].analogPadFrame, "frame" },
+            { joystick.analogPads[0].analogPadLever, "lever" }, { joystick.buttons[0].appearance, "button" }, { joystick.toggles[0].appearanceOFF, "off" } };
+        string[] drawn = Host.labels.ConvertAll(label => label.Key + " " + (label.Value as string ?? names[label.Value])).ToArray();
         Assert.Equal(new[] { "(100, 340, 200, 200) frame", "(240, 390, 100, 100) lever", "(800, 50, 100, 100) button", "(800, 50, 100, 100) Fire", "(600, 50, 80, 80) off" }, drawn);
 
         joystick.drawJoystick = false;
