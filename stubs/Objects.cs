@@ -113,6 +113,9 @@ namespace UnityEngine
             get { return !destroyed && (transform.parent == null ? !isPrefab : transform.parent.gameObject.inScene); }
         }
 
+        /// <summary>In the scene and active: what gets messages, is found and takes part in physics.</summary>
+        internal bool live { get { return inScene && activeInHierarchy; } }
+
         public void SetActive(bool value) { active = value; }
 
         public Component GetComponent(Type type)
@@ -139,24 +142,9 @@ namespace UnityEngine
         }
 
         /// <summary>The active scene object of that name; prefabs are never found.</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject o in Host.objects)
-                if (o.name == name && o.inScene && o.activeInHierarchy) return o;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.objects.FindAll(o => o.tag == tag && o.inScene && o.activeInHierarchy).ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject o in Host.objects)
-                if (o.tag == tag && o.inScene && o.activeInHierarchy) return o;
-            return null;
-        }
+        public static GameObject Find(string name) { return Host.objects.Find(o => o.name == name && o.live); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.FindAll(o => o.tag == tag && o.live).ToArray(); }
+        public static GameObject FindWithTag(string tag) { return Host.objects.Find(o => o.tag == tag && o.live); }
     }
 
     public class Component : Object

@@ -42,7 +42,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool live { get { return enabled && !destroyed && gameObject.inScene && gameObject.activeInHierarchy; } }
+        internal bool live { get { return enabled && !destroyed && gameObject.live; } }
 
         internal Rigidbody attachedRigidbody
         {
@@ -162,7 +162,7 @@ namespace UnityEngine
             foreach (GameObject o in Host.objects.ToArray())
             {
                 Rigidbody body = o.rigidbody;
-                if (body && o.inScene && o.activeInHierarchy) o.transform.position = o.transform.position + body.velocity * step;
+                if (body && o.live) o.transform.position = o.transform.position + body.velocity * step;
             }
             List<Collider> colliders = Colliders();
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
@@ -204,9 +204,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject o in Host.objects)
-                    if (o.tag == "MainCamera" && o.inScene && o.activeInHierarchy && o.GetComponent(typeof(Camera))) return (Camera)o.GetComponent(typeof(Camera));
-                return null;
+                GameObject o = Host.objects.Find(c => c.tag == "MainCamera" && c.live && c.GetComponent(typeof(Camera)));
+                return o == null ? null : (Camera)o.GetComponent(typeof(Camera));
             }
         }
 
