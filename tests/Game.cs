@@ -69,6 +69,13 @@ static class Game
         return (GameObject)UnityEngine.Object.Instantiate(prefab, position, Quaternion.identity);
     }
 
+    /// <summary>Spawns a prefab on the target and runs two frames, so a physics step has seen it.</summary>
+    public static void Hit(GameObject target, GameObject prefab)
+    {
+        Spawn(prefab, target.transform.position);
+        Frames(2);
+    }
+
     /// <summary>Runs frames until the scene holds an object with the tag, at most the seconds given.</summary>
     public static GameObject WaitFor(string tag, float seconds)
     {

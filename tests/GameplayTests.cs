@@ -20,18 +20,7 @@ public class GameplayTests
         return count;
     }
 
-    /// <summary>Spawns a prefab on the aircraft and runs two frames, so a physics step has seen it.</summary>
-    static void HitAircraft(GameObject prefab)
-    {
-        Game.Spawn(prefab, Game.Player().transform.position);
-        Game.Frames(2);
-    }
-
-    static void Hit(GameObject target, GameObject prefab)
-    {
-        Game.Spawn(prefab, target.transform.position);
-        Game.Frames(2);
-    }
+    static void HitAircraft(GameObject prefab) { Game.Hit(Game.Player().gameObject, prefab); }
 
     /// <summary>Enemy bullets hit the aircraft, or an enemy rams it, until it is gone; no frame runs after.</summary>
     static void Die(GameObject prefab)
@@ -43,10 +32,10 @@ public class GameplayTests
         }
     }
 
-    static void KillEnemyWithRocket(UIController ui)
+    static void KillEnemyWithRocket()
     {
         GameObject target = Game.Spawn(Attack().enemy, new Vector3(1f, 1.5f, 0f));
-        Hit(target, Game.Player().rocket);
+        Game.Hit(target, Game.Player().rocket);
     }
 
     [Fact]
@@ -190,16 +179,16 @@ public class GameplayTests
         GameObject foe = Game.WaitFor("enemy", 4f);
         enemy script = (enemy)foe.GetComponent(typeof(enemy));
         GameObject bullet = Game.Player().bullet;
-        Hit(foe, bullet);
+        Game.Hit(foe, bullet);
         Assert.Equal(1, script.bulletResistance);
         Assert.Equal(0.9f, script.lifeBar.transform.localScale.x, 3);
         Assert.Equal(0, Game.Count("bullet"));
-        Hit(foe, bullet);
-        Hit(foe, bullet);
+        Game.Hit(foe, bullet);
+        Game.Hit(foe, bullet);
         Assert.True(foe == null);
         Assert.Equal("Score 10", Text("scores"));
         Assert.NotNull(GameObject.Find("explosion(Clone)"));
-        KillEnemyWithRocket(ui);
+        KillEnemyWithRocket();
         Assert.Equal("Score 20", Text("scores"));
         Assert.Equal(20, ui.playerScore);
     }
@@ -223,14 +212,14 @@ public class GameplayTests
         Assert.True(boss.transform.position.x < 1.2f && boss.rigidbody.velocity.x > -0.05f);
         Assert.True(boss.transform.position.y > 2.5f);
 
-        Hit(boss, Game.Player().rocket);
+        Game.Hit(boss, Game.Player().rocket);
         Assert.Equal(1, script.bulletResistance);
         Assert.Equal("Score 20", Text("scores"));
         Assert.Equal(0.97f, script.lifeBar.transform.localScale.x, 3);
-        Hit(boss, Game.Player().bullet);
+        Game.Hit(boss, Game.Player().bullet);
         Assert.Equal(0, script.bulletResistance);
         Assert.False(Game.Find<GUITexture>("nextLevel").enabled);
-        Hit(boss, Game.Player().bullet);
+        Game.Hit(boss, Game.Player().bullet);
         Assert.True(boss == null);
         Assert.Equal("Score 40", Text("scores"));
         Assert.True(Game.Find<GUITexture>("nextLevel").enabled);
@@ -346,7 +335,7 @@ public class GameplayTests
     {
         UIController ui = Game.Gameplay(1);
         PlayerPrefs.SetInt("airfighterhighscore", saved);
-        KillEnemyWithRocket(ui);
+        KillEnemyWithRocket();
         Die(EnemyPrefab().bullet);
         Game.Click(new Vector3(480f, 320f, 0f));
         Assert.False(Panel("PanelGameOver").activeSelf);

@@ -7,12 +7,6 @@ public class RulesTests
 {
     static GameObject EnemyPrefab() { return Game.Find<enemyBase>("enemyBase").enemy; }
 
-    static void Hit(GameObject target, GameObject prefab)
-    {
-        Game.Spawn(prefab, target.transform.position);
-        Game.Frames(2);
-    }
-
     [Theory]
     [InlineData(1, "1 -2 X")]
     [InlineData(2, "2 0 X")]
@@ -25,7 +19,7 @@ public class RulesTests
         List<string> seen = new List<string>();
         while (foe && seen.Count < 10)
         {
-            Hit(foe, Game.Player().bullet);
+            Game.Hit(foe, Game.Player().bullet);
             seen.Add(foe ? script.bulletResistance.ToString() : "X");
         }
         Assert.Equal(expected, string.Join(" ", seen));
@@ -40,7 +34,7 @@ public class RulesTests
         ui.GamePause();
         Game.Seconds(seconds);
         ui.GameResume();
-        for (int i = 0; i < 12; i++) Hit(Game.Spawn(EnemyPrefab(), new Vector3(1f, 1.5f, 0f)), Game.Player().rocket);
+        for (int i = 0; i < 12; i++) Game.Hit(Game.Spawn(EnemyPrefab(), new Vector3(1f, 1.5f, 0f)), Game.Player().rocket);
         int dropped = 0;
         foreach (string bonus in new[] { "rocketBonus", "bulletSpeedBonus", "capsuleBonus", "healthBonus", "lifeBonus" }) dropped += Game.Count(bonus);
         Assert.Equal(bonuses, dropped);
