@@ -112,16 +112,17 @@ public class JoystickTests
     }
 
     [Theory]
-    [InlineData(860f, "DH,H,H,U,")]
-    [InlineData(500f, "DH,H,H,,")]
-    public void V2_ButtonIsDownInTheFrameItIsPressedAndUpOnlyWhenReleasedInside(float lastX, string expected)
+    [InlineData(860f, TouchPhase.Moved, "DH,H,H,U,")]
+    [InlineData(500f, TouchPhase.Moved, "DH,H,H,,")]
+    [InlineData(850f, TouchPhase.Stationary, "DH,H,H,U,")]
+    public void V2_ButtonIsDownInTheFrameItIsPressedAndUpOnlyWhenReleasedInside(float lastX, TouchPhase phase, string expected)
     {
         VirtualJoystick joystick = Joystick(new VirtualJoystick.AnalogPad[0], new[] { Button("Fire", new Rect(800, 50, 100, 100)) }, new VirtualJoystick.Toggle[0]);
         ButtonProbe probe = null;
         Host.Build(() => { probe = new GameObject("probe").AddComponent<ButtonProbe>(); probe.joystick = joystick; });
         Touch(0, 850, 540, TouchPhase.Began);
         Host.RunFrame();
-        Touch(0, lastX, 540, TouchPhase.Moved);
+        Touch(0, lastX, 540, phase);
         Touch(0, lastX, 540, TouchPhase.Ended);
         Host.RunFrame();
         Assert.Equal(expected, string.Join(",", probe.frames));
@@ -129,14 +130,15 @@ public class JoystickTests
     }
 
     [Theory]
-    [InlineData(630f, true)]
-    [InlineData(300f, false)]
-    public void V3_ToggleFlipsOnlyWhenReleasedInside(float lastX, bool status)
+    [InlineData(630f, TouchPhase.Moved, true)]
+    [InlineData(300f, TouchPhase.Moved, false)]
+    [InlineData(640f, TouchPhase.Stationary, true)]
+    public void V3_ToggleFlipsOnlyWhenReleasedInside(float lastX, TouchPhase phase, bool status)
     {
         VirtualJoystick joystick = Joystick(new VirtualJoystick.AnalogPad[0], new VirtualJoystick.Button[0], new[] { Toggle("Mode", new Rect(600, 50, 80, 80)) });
         Touch(0, 640, 550, TouchPhase.Began);
         Assert.Empty(events);
-        Touch(0, lastX, 550, TouchPhase.Moved);
+        Touch(0, lastX, 550, phase);
         Touch(0, lastX, 550, TouchPhase.Canceled);
         Assert.Equal(status, joystick.GetToggle("Mode"));
         Assert.Equal(new[] { "toggle Mode " + status }, events);

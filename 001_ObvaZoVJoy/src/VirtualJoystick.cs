@@ -144,7 +144,7 @@ namespace ObvaZo.VJoy
 												if (ControlsProbe(touch.position.x, Screen.height - touch.position.y) == false) // avoids overlapping popups
 													if (touch.position.x < Screen.width / 2)
 													{
-														analogPads[i].Bind(touch.fingerId, touch.position.x, Screen.height - touch.position.y);
+														if (analogPads[i].Bind(touch.fingerId, touch.position.x, Screen.height - touch.position.y) == false) continue;
 														if (_OnPadChanged != null) _OnPadChanged(analogPads[i].tag, Time.time, ButtonState.Pressing);
 														// Because the loop condition tests unbinded, this
 														// continue ends the pad loop after the first popup
@@ -157,7 +157,7 @@ namespace ObvaZo.VJoy
 												if (ControlsProbe(touch.position.x, Screen.height - touch.position.y) == false) // avoids overlapping popups
 													if (touch.position.x > Screen.width / 2)
 													{
-														analogPads[i].Bind(touch.fingerId, touch.position.x, Screen.height - touch.position.y);
+														if (analogPads[i].Bind(touch.fingerId, touch.position.x, Screen.height - touch.position.y) == false) continue;
 														if (_OnPadChanged != null) _OnPadChanged(analogPads[i].tag, Time.time, ButtonState.Pressing);
 														unbinded = false; continue;
 													}
@@ -176,7 +176,7 @@ namespace ObvaZo.VJoy
 															{
 																// For fixed-area pads the touch point is not passed
 																// on. Bind(id) forwards (0, 0).
-																analogPads[i].Bind(touch.fingerId);
+																if (analogPads[i].Bind(touch.fingerId) == false) continue;
 																if (_OnPadChanged != null) _OnPadChanged(analogPads[i].tag, Time.time, ButtonState.Pressing);
 																unbinded = false;
 															}
@@ -194,7 +194,7 @@ namespace ObvaZo.VJoy
 													if (touch.position.y < Screen.height - buttons[i].drawArea.y)
 														if (touch.position.y > Screen.height - (buttons[i].drawArea.y + buttons[i].drawArea.height))
 														{
-															buttons[i].Bind(touch.fingerId);
+															if (buttons[i].Bind(touch.fingerId) == false) continue;
 															if (_OnButtonChanged != null) _OnButtonChanged(buttons[i].tag, Time.time, ButtonState.Pressing);
 															unbinded = false;
 														}
@@ -247,6 +247,7 @@ namespace ObvaZo.VJoy
 									{
 										if (buttons[i].touchBind == touch.fingerId)
 										{
+											buttons[i].TouchCoords(touch.position);
 											buttons[i].UnBind();
 											if (_OnButtonChanged != null) _OnButtonChanged(buttons[i].tag, Time.time, ButtonState.Releasing);
 											unbinded = false;
@@ -260,6 +261,7 @@ namespace ObvaZo.VJoy
 									{
 										if (toggles[i].touchBind == touch.fingerId)
 										{
+											toggles[i].TouchCoords(touch.position);
 											toggles[i].UnBind();
 											// status is read after UnBind, so listeners get the
 											// state that results from this release.
@@ -545,7 +547,7 @@ namespace ObvaZo.VJoy
 			float inS2 = pad.drawArea.height * 0.25f;
 
 			GUI.Label(new Rect(pad.drawArea.x + inS + (inS * 1.8f) * pad.GetAxis(VJAxis.Horizontal),
-				(pad.drawArea.y + inS2) - (inS * 1.8f) * pad.GetAxis(VJAxis.Vertical),
+				(pad.drawArea.y + inS2) - (inS2 * 1.8f) * pad.GetAxis(VJAxis.Vertical),
 				pad.drawArea.width * 0.5f,
 				pad.drawArea.height * 0.5f), pad.analogPadLever);
 
@@ -582,10 +584,12 @@ namespace ObvaZo.VJoy
 				GUI.depth += 1;
 				GUISkin skin = GUI.skin;
 				GUISkin nskin = skin;
+				TextAnchor alignment = skin.label.alignment;
 				nskin.label.alignment = TextAnchor.MiddleCenter;
 				GUI.skin = nskin;
 				GUI.Label(button.drawArea, button.tag);
 				GUI.skin = skin;
+				skin.label.alignment = alignment;
 			}
 
 			GUI.depth = tempFontSize;
@@ -1090,7 +1094,7 @@ namespace ObvaZo.VJoy
 			/// <returns>True if the button has been released in the current frame.</returns>
 			public bool GetButtonUp()
 			{
-				// A release counts only if the last position recorded while moving lay inside the
+				// A release counts only if the position recorded at release lay inside the
 				// draw area. Edges are inclusive here, and y is flipped from touch space to GUI
 				// space.
 				bool q = _pressedLastFrame && _pressedNow == false;
