@@ -251,7 +251,7 @@ public class UIController : MonoBehaviour
     public virtual void GamePause()
     {
         MasterCenter_IOS.Instance.ShowCBAds();
-        this.PlayerObject.SetActive(false);
+        if (this.PlayerObject) this.PlayerObject.SetActive(false);
         this.PanelPause.SetActive(true);
         this.PauseButton.SetActive(false);
         this.PanelJoyStick.SetActive(false);
@@ -261,7 +261,7 @@ public class UIController : MonoBehaviour
 
     public virtual void GameResume()
     {
-        this.PlayerObject.SetActive(true);
+        if (this.PlayerObject) this.PlayerObject.SetActive(true);
         this.PanelPause.SetActive(false);
         this.PauseButton.SetActive(true);
         this.PanelJoyStick.SetActive(true);

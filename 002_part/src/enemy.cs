@@ -156,28 +156,28 @@ public class enemy : MonoBehaviour
             if (bonus == 0)
             {
                 UIController.bonusTime = 0;
-                Instantiate(capsuleBonus, transform.position, Quaternion.EulerRotation(0f, 0f, 180f));
+                Instantiate(capsuleBonus, transform.position, Quaternion.Euler(0f, 0f, 180f));
             }
             if (bonus == 1)
             {
                 UIController.bonusTime = 0;
-                Instantiate(bulletSpeedBonus, transform.position, Quaternion.EulerRotation(0f, 0f, 180f));
+                Instantiate(bulletSpeedBonus, transform.position, Quaternion.Euler(0f, 0f, 180f));
             }
             if (bonus == 2)
             {
                 UIController.bonusTime = 0;
-                Instantiate(rocketBonus, transform.position, Quaternion.EulerRotation(0f, 0f, 180f));
+                Instantiate(rocketBonus, transform.position, Quaternion.Euler(0f, 0f, 180f));
             }
             if (bonus == 3)
             {
                 UIController.bonusTime = 0;
-                Instantiate(healthBonus, transform.position, Quaternion.EulerRotation(0f, 0f, 180f));
+                Instantiate(healthBonus, transform.position, Quaternion.Euler(0f, 0f, 180f));
             }
 
             if (bonus == 4)
             {
                 UIController.bonusTime = 0;
-                Instantiate(lifeBonus, transform.position, Quaternion.EulerRotation(0f, 0f, 180f));
+                Instantiate(lifeBonus, transform.position, Quaternion.Euler(0f, 0f, 180f));
             }
         }
         // Destroyed last, after the effects and bonus have been spawned at its position.

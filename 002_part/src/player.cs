@@ -108,7 +108,7 @@ public class player : MonoBehaviour {
 		transform.Translate(0, moveVertical  * Time.deltaTime * Yspeed,  moveHorizontal  * Time.deltaTime * -Xspeed);
 		
 		//Updates the player tilt angle
-		var tiltAroundS = moveVertical * tiltAngle; 
+		var tiltAroundS = moveHorizontal * tiltAngle; 
 		var tiltAroundZ = moveVertical * tiltAngle;
 		
 		
@@ -241,7 +241,7 @@ public class player : MonoBehaviour {
 		
 		if(obj.gameObject.tag == "enemyBullet"){
 			audio.PlayOneShot(impact);//Makes the damage sound
-			if(bulletResistance <= 0){//die
+			if(bulletResistance <= 0 && !beProtected){//die
 				Explosion();
 			} else {//add sparks
 				Destroy(obj.gameObject);//Destroys the bullet when hit
