@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -89,7 +88,7 @@ public class MenuControl : MonoBehaviour
         ((UISlider) this.healthBar.GetComponent(typeof(UISlider))).value = healthValue;
         float damageValue = ((float) enemy.playerDamage) / 3f;
         ((UISlider) this.damagaBar.GetComponent(typeof(UISlider))).value = damageValue;
-        Debug.Log(RuntimeServices.op_Addition("A", UIController.playerHealth));
+        Debug.Log("A" + UIController.playerHealth);
     }
 
     public virtual void UpdateTouchInput()

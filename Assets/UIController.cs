@@ -1,5 +1,3 @@
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -208,8 +206,8 @@ public class UIController : MonoBehaviour
             PlayerPrefs.SetInt("airfighterhighscore", this.playerScore);
             MasterCenter_IOS.Instance.Leaderboard_Publish((long) this.playerHighScore);
         }
-        ((UILabel) this.YourScoreLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("Your Score ", this.playerScore);
-        ((UILabel) this.HighScoreLabel.GetComponent(typeof(UILabel))).text = RuntimeServices.op_Addition("High Score ", this.playerHighScore);
+        ((UILabel) this.YourScoreLabel.GetComponent(typeof(UILabel))).text = "Your Score " + this.playerScore;
+        ((UILabel) this.HighScoreLabel.GetComponent(typeof(UILabel))).text = "High Score " + this.playerHighScore;
     }
 
     public virtual void GetHighScore()

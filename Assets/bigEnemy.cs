@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -102,7 +101,7 @@ public class bigEnemy : MonoBehaviour
             Destroy(@object.gameObject);
             Instantiate(explosionPrefab, @object.transform.position, Quaternion.identity);
             uiControl.playerScore = uiControl.playerScore + 20;
-            scores.text = RuntimeServices.op_Addition("Score ", uiControl.playerScore);
+            scores.text = "Score " + uiControl.playerScore;
             Instantiate(this.explosionSound, transform.position, Quaternion.identity);
             bulletResistance -= 3;
             lifeBar.transform.localScale = lifeBar.transform.localScale - new Vector3(0.03f, 0, 0);
@@ -130,7 +129,7 @@ public class bigEnemy : MonoBehaviour
             {
                 GUIText scores = (GUIText)GameObject.Find("scores").GetComponent(typeof(GUIText));
                 uiControl.playerScore = uiControl.playerScore + 20;
-                scores.text = RuntimeServices.op_Addition("Score ", uiControl.playerScore);
+                scores.text = "Score " + uiControl.playerScore;
                 Explosion();
             }
             else

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -191,7 +190,7 @@ public class enemy : MonoBehaviour
         {
             GUIText scores = (GUIText)GameObject.Find("scores").GetComponent(typeof(GUIText));
             uiControl.playerScore = uiControl.playerScore + 10;
-            scores.text = RuntimeServices.op_Addition("Score ", uiControl.playerScore);
+            scores.text = "Score " + uiControl.playerScore;
         }
     }
 
