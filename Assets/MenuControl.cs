@@ -31,11 +31,10 @@ public class MenuControl : MonoBehaviour
 
     public virtual void Awake()
     {
-        MenuControl menuControl = this;
         // Scaling is against a 480x320 baseline on each axis separately. At 960x640 both panels
         // double; at 800x480 they stretch by 1.67 wide and 1.5 high.
-        this.scaleX = ((float) Screen.width) / 480f;
-        this.scaleY = ((float) Screen.height) / 320f;
+        this.scaleX = Screen.width / 480f;
+        this.scaleY = Screen.height / 320f;
         Vector3 localScale = this.PanelControl.transform.localScale;
         this.PanelControl.transform.localScale = new Vector3(localScale.x * this.scaleX, localScale.y * this.scaleY, localScale.z);
         localScale = this.PanelInfo.transform.localScale;
@@ -48,7 +47,7 @@ public class MenuControl : MonoBehaviour
         UIController.playerIndex = 1;
         UIController.playerHealth = 3;
         enemy.playerDamage = 3;
-        menuControl.UpdateInforBars();
+        this.UpdateInforBars();
         ((Rotate) this.plane1.GetComponent(typeof(Rotate))).enabled = true;
         ((Rotate) this.plane2.GetComponent(typeof(Rotate))).enabled = false;
         ((Rotate) this.plane3.GetComponent(typeof(Rotate))).enabled = false;
@@ -65,11 +64,10 @@ public class MenuControl : MonoBehaviour
 
     public virtual void StartGame()
     {
-        UILabel component = null;
         // The label and button are looked up by child name, so renaming them in the scene breaks
         // this.
-        component = (UILabel) this.PanelControl.FindChild("Label").GetComponent("UILabel");
-        component.text = "Loading ....";
+        UILabel label = (UILabel) this.PanelControl.FindChild("Label").GetComponent("UILabel");
+        label.text = "Loading ....";
         // Hiding the button keeps a second press from loading the level again.
         this.PanelControl.FindChild("Button").gameObject.SetActive(false);
         Application.LoadLevel("Gameplay");
@@ -84,16 +82,15 @@ public class MenuControl : MonoBehaviour
     {
         // Sliders run 0 to 1. Health is over 10, so plane3's 10 fills it and plane2's 5 shows
         // half. Damage is over 3, so plane1's 3 fills it and plane2's 2 shows about 0.67.
-        float healthValue = ((float) UIController.playerHealth) / 10f;
+        float healthValue = UIController.playerHealth / 10f;
         ((UISlider) this.healthBar.GetComponent(typeof(UISlider))).value = healthValue;
-        float damageValue = ((float) enemy.playerDamage) / 3f;
+        float damageValue = enemy.playerDamage / 3f;
         ((UISlider) this.damagaBar.GetComponent(typeof(UISlider))).value = damageValue;
         Debug.Log("A" + UIController.playerHealth);
     }
 
     public virtual void UpdateTouchInput()
     {
-        MenuControl menuControl = this;
         // Phones use touch and the other platforms use the mouse; both branches apply the same
         // selection rules.
         if ((Application.platform == RuntimePlatform.Android) || (Application.platform == RuntimePlatform.IPhonePlayer))
@@ -150,7 +147,7 @@ public class MenuControl : MonoBehaviour
                         }
                         // Also runs when some other collider is hit, which only redraws the
                         // current values.
-                        menuControl.UpdateInforBars();
+                        this.UpdateInforBars();
                     }
                 }
             }
@@ -195,7 +192,7 @@ public class MenuControl : MonoBehaviour
                     UIController.playerHealth = 10;
                     enemy.playerDamage = 1;
                 }
-                menuControl.UpdateInforBars();
+                this.UpdateInforBars();
             }
         }
     }

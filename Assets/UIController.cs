@@ -91,8 +91,8 @@ public class UIController : MonoBehaviour
 
     public virtual void SetScalse()
     {
-        float scaleX = ((float)Screen.width) / 480f;
-        float scaleY = ((float)Screen.height) / 320f;
+        float scaleX = Screen.width / 480f;
+        float scaleY = Screen.height / 320f;
         // The geometric mean keeps panels uniform. At 960x640 the factor is 2; at 800x480 it is
         // sqrt(1.67 * 1.5), about 1.58. Each call multiplies the current scale, so calls compound.
         scaleX = Mathf.Sqrt(scaleX * scaleY);
@@ -157,7 +157,7 @@ public class UIController : MonoBehaviour
     {
         if (this.lives > 0)
         {
-            this.lives += -1;
+            this.lives--;
             this.UpdateLifeNumber();
             // The controls are hidden after the coroutine's first yield, not within this call.
             this.StartCoroutine(this.IEDisableControls());
@@ -270,7 +270,6 @@ public class UIController : MonoBehaviour
     public virtual void Update()
     {
         // Static, so it keeps counting across scene loads until CreateObject resets it.
-        float previousBonusTime = bonusTime;
-        bonusTime = Time.deltaTime + previousBonusTime;
+        bonusTime += Time.deltaTime;
     }
 }

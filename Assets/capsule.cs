@@ -10,10 +10,6 @@ public class capsule : MonoBehaviour
     [NonSerialized]
     public static bool activate;
 
-    static capsule()
-    {
-    }
-
     /// <summary>
     /// Enemy bullets are absorbed only while the static activate flag is set. countDown2 clears it
     /// whenever its text is hidden.

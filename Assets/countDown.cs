@@ -18,8 +18,7 @@ public class countDown : MonoBehaviour
             // Truncates to thousandths, then shows one decimal, e.g. 7.4567 becomes "7.5". This
             // timer never hides its own text.
             float roundTimer = Mathf.Floor(timer * 1000) / 1000;
-            string[] newTimer = { string.Format("{0:f1}", roundTimer) };
-            ((GUIText)GetComponent(typeof(GUIText))).text = ((string)newTimer[0]).ToString();
+            ((GUIText)GetComponent(typeof(GUIText))).text = string.Format("{0:f1}", roundTimer);
         }
         else
         {

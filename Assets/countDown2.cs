@@ -16,8 +16,7 @@ public class countDown2 : MonoBehaviour
         {
             timer -= Time.deltaTime;
             float roundTimer = Mathf.Floor(timer * 1000) / 1000;
-            string[] newTimer = { string.Format("{0:f1}", roundTimer) };
-            ((GUIText)GetComponent(typeof(GUIText))).text = ((string)newTimer[0]).ToString();
+            ((GUIText)GetComponent(typeof(GUIText))).text = string.Format("{0:f1}", roundTimer);
         }
         else
         {

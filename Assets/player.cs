@@ -42,7 +42,7 @@ public class player : MonoBehaviour {
 	private GameObject rocket4;
 	private bool normalize = false;
 	private float timer2 = 0.0f;
-	private object target;
+	private Quaternion target;
 	public VirtualJoystick joyStick;
 	private bool dead = false;
 	private float protectedTime;
@@ -52,26 +52,26 @@ public class player : MonoBehaviour {
 	public virtual void  Start (){
 		dead = false;
 		uiControl = (UIController)GameObject.FindWithTag("menu").GetComponent(typeof(UIController));
-		firstLifeBarScale = (Vector3)lifeBar.transform.localScale;
+		firstLifeBarScale = lifeBar.transform.localScale;
 		beProtected = false;
 		
 		
 		//Adds one of the rokets it's in each space
-		if(!((bool)transform.Find("rocketPlace1/rocket(Clone)")) &&  rocketPlace1) {
+		if(!transform.Find("rocketPlace1/rocket(Clone)") &&  rocketPlace1) {
 			rocket1 = (GameObject)Instantiate(rocket, rocketPlace1.position, rocketPlace1.rotation);
-			rocket1.transform.parent = (Transform)rocketPlace1.transform;
+			rocket1.transform.parent = rocketPlace1.transform;
 		}
-		if(!((bool)transform.Find("rocketPlace2/rocket(Clone)"))) {
+		if(!transform.Find("rocketPlace2/rocket(Clone)")) {
 			rocket2 = (GameObject)Instantiate(rocket, rocketPlace2.position, rocketPlace2.rotation);
-			rocket2.transform.parent = (Transform)rocketPlace2.transform;
+			rocket2.transform.parent = rocketPlace2.transform;
 		}
-		if(!((bool)transform.Find("rocketPlace3/rocket(Clone)"))) {
+		if(!transform.Find("rocketPlace3/rocket(Clone)")) {
 			rocket3 = (GameObject)Instantiate(rocket, rocketPlace3.position, rocketPlace3.rotation);
-			rocket3.transform.parent = (Transform)rocketPlace3.transform;
+			rocket3.transform.parent = rocketPlace3.transform;
 		}
-		if(!((bool)transform.Find("rocketPlace4/rocket(Clone)"))) {
+		if(!transform.Find("rocketPlace4/rocket(Clone)")) {
 			rocket4 = (GameObject)Instantiate(rocket, rocketPlace4.position, rocketPlace4.rotation);
-			rocket4.transform.parent = (Transform)rocketPlace4.transform;
+			rocket4.transform.parent = rocketPlace4.transform;
 		}
 		
 		//Hides the cursor
@@ -114,24 +114,24 @@ public class player : MonoBehaviour {
 		
 		
 		if(transform.position.x < -2.5f) {
-		Vector3 v3 = transform.position;v3.x = -2.5f;transform.position = v3;}
+		Vector3 position = transform.position;position.x = -2.5f;transform.position = position;}
 		if(transform.position.x > 2.5f) {
-		Vector3 v4 = transform.position;v4.x = 2.5f;transform.position = v4;}
+		Vector3 position = transform.position;position.x = 2.5f;transform.position = position;}
 		if(transform.position.y > 3.5f) {
-		Vector3 v5 = transform.position;v5.y = 3.5f;transform.position = v5;}
+		Vector3 position = transform.position;position.y = 3.5f;transform.position = position;}
 		if(transform.position.y < 1.4f) {
-		Vector3 v6 = transform.position;v6.y = 1.4f;transform.position = v6;}
+		Vector3 position = transform.position;position.y = 1.4f;transform.position = position;}
 		
 		if (transform.position.y > 1.4f && transform.position.y < 3.5f) {
 			target = Quaternion.Euler (tiltAroundZ, -90, tiltAroundS*2);
 		} else {
 			target = Quaternion.Euler (new Vector3 (0, -90, 0));
 		}
-		transform.rotation = Quaternion.Slerp(transform.rotation, (Quaternion)target, Time.deltaTime * smooth);
+		transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * smooth);
 
 		
 		//Keeps the ship on the z position
-		{int v2 = 0;Vector3 v1 = transform.position;v1.z = v2;transform.position = v1;}
+		{Vector3 position = transform.position;position.z = 0;transform.position = position;}
 		
 		
 		//Shoots bullets when needed
@@ -150,23 +150,23 @@ public class player : MonoBehaviour {
 		if(Input.GetButtonDown("Fire2") && !CheckMobile() || CheckMobile() && isRocketOn){
 			if(timerRocket > rocketShootingSpeed){
 				//Fire the front rocket
-				if((bool)transform.Find("rocketPlace1/rocket(Clone)")){
+				if(transform.Find("rocketPlace1/rocket(Clone)")){
 					audio.PlayOneShot(rocketSound);
 					((ParticleEmitter)transform.Find("rocketPlace1/rocket(Clone)/SmokeTrail").GetComponent(typeof(ParticleEmitter))).emit = true;
 					rocket1.transform.parent=null;
 					rocket1.rigidbody.AddForce(Vector3.right * rocketSpeed);//forward
 					isRocketOn = false;
-				} else if((bool)transform.Find("rocketPlace2/rocket(Clone)")) {
+				} else if(transform.Find("rocketPlace2/rocket(Clone)")) {
 					audio.PlayOneShot(rocketSound);
 					((ParticleEmitter)transform.Find("rocketPlace2/rocket(Clone)/SmokeTrail").GetComponent(typeof(ParticleEmitter))).emit = true;
 					rocket2.transform.parent=null;
 					rocket2.rigidbody.AddForce(Vector3.right * rocketSpeed);//forward
-				} else if((bool)transform.Find("rocketPlace3/rocket(Clone)")) {
+				} else if(transform.Find("rocketPlace3/rocket(Clone)")) {
 					audio.PlayOneShot(rocketSound);
 					((ParticleEmitter)transform.Find("rocketPlace3/rocket(Clone)/SmokeTrail").GetComponent(typeof(ParticleEmitter))).emit = true;
 					rocket3.transform.parent=null;
 					rocket3.rigidbody.AddForce(Vector3.right * rocketSpeed);//forward
-				} else if((bool)transform.Find("rocketPlace4/rocket(Clone)")) {
+				} else if(transform.Find("rocketPlace4/rocket(Clone)")) {
 					audio.PlayOneShot(rocketSound);
 					((ParticleEmitter)transform.Find("rocketPlace4/rocket(Clone)/SmokeTrail").GetComponent(typeof(ParticleEmitter))).emit = true;
 					rocket4.transform.parent=null;
@@ -199,9 +199,7 @@ public class player : MonoBehaviour {
 	
 	
 	public virtual void  OnTriggerEnter ( Collider  obj  ){//When the player collide with any bonus
-		bool disableBullets = true;
-
-		if(dead == disableBullets) return;
+		if(dead) return;
 
 		if(obj.gameObject.tag == "rocketBonus"){
 			audio.PlayOneShot(powerUp);
@@ -249,7 +247,7 @@ public class player : MonoBehaviour {
 				
 				if (!beProtected){//Not add resistance if protected but create the sparks animation
 					bulletResistance--;
-					lifeBar.transform.localScale -= new Vector3((float)0.015, 0, 0);
+					lifeBar.transform.localScale -= new Vector3(0.015f, 0, 0);
 				}
 			}
 		}

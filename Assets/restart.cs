@@ -3,8 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class restart : MonoBehaviour {
 	
-	public restart (){}
-	
 	public virtual void  OnMouseDown (){
 		Application.LoadLevel(0);
 	}
