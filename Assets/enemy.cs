@@ -47,7 +47,7 @@ public class enemy : MonoBehaviour
 
     private float yVelocity;
     private float timer;
-    private float timer2;
+    private float shootingTimer;
     private bool Enabled;
     public enemy()
     {
@@ -74,7 +74,7 @@ public class enemy : MonoBehaviour
         //FollowAirplane
         timer += Time.deltaTime;
 
-        timer2 += Time.deltaTime;
+        shootingTimer += Time.deltaTime;
 
         // Once a second a coin flip decides whether to track the player for the next second.
         // Rounding a value in 0..1 gives 0 or 1 about equally.
@@ -97,11 +97,11 @@ public class enemy : MonoBehaviour
         }
 
         //Tanks Shooting
-        if (timer2 >= shootingRandomTime + UnityEngine.Random.value)
+        if (shootingTimer >= shootingRandomTime + UnityEngine.Random.value)
         {
             audio.PlayOneShot(bulletSound);
             Instantiate(bullet, bulletPlace.position, bulletPlace.rotation);
-            timer2 = 0;
+            shootingTimer = 0;
         }
     }
 

@@ -41,7 +41,7 @@ public class player : MonoBehaviour {
 	private GameObject rocket3;
 	private GameObject rocket4;
 	private bool normalize = false;
-	private float timer2 = 0.0f;
+	private float bulletBonusTimer = 0.0f;
 	private Quaternion target;
 	public VirtualJoystick joyStick;
 	private bool dead = false;
@@ -108,7 +108,7 @@ public class player : MonoBehaviour {
 		transform.Translate(0, moveVertical  * Time.deltaTime * Yspeed,  moveHorizontal  * Time.deltaTime * -Xspeed);
 		
 		//Updates the player tilt angle
-		var tiltAroundS = moveHorizontal * tiltAngle; 
+		var tiltAroundX = moveHorizontal * tiltAngle; 
 		var tiltAroundZ = moveVertical * tiltAngle;
 		
 		
@@ -123,7 +123,7 @@ public class player : MonoBehaviour {
 		Vector3 position = transform.position;position.y = 1.4f;transform.position = position;}
 		
 		if (transform.position.y > 1.4f && transform.position.y < 3.5f) {
-			target = Quaternion.Euler (tiltAroundZ, -90, tiltAroundS*2);
+			target = Quaternion.Euler (tiltAroundZ, -90, tiltAroundX*2);
 		} else {
 			target = Quaternion.Euler (new Vector3 (0, -90, 0));
 		}
@@ -185,10 +185,10 @@ public class player : MonoBehaviour {
 			((GUIText)GameObject.Find("CountDown").GetComponent(typeof(GUIText))).enabled=true;
 			
 			//The bullet bonus is normalized after an x time
-			timer2 += Time.deltaTime;
-			if(timer2 >= bulletBonusTime){//normalize the things
+			bulletBonusTimer += Time.deltaTime;
+			if(bulletBonusTimer >= bulletBonusTime){//normalize the things
 				bulletShootingSpeed = 0.34f;
-				timer2 = 0;
+				bulletBonusTimer = 0;
 				normalize = false;
 				//hides the countdown
 				((GUIText)GameObject.Find("CountDown").GetComponent(typeof(GUIText))).enabled=false;

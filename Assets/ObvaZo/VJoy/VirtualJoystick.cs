@@ -533,7 +533,7 @@ namespace ObvaZo.VJoy
 
 			// Saves the caller's GUI.depth so it is restored after drawing and other OnGUI code
 			// keeps its own depth.
-			int tempFontSize = GUI.depth;
+			int previousDepth = GUI.depth;
 			GUI.depth = startingGUILayer;
 
 			GUI.Label(pad.drawArea, pad.analogPadFrame);
@@ -541,17 +541,17 @@ namespace ObvaZo.VJoy
 			GUI.depth += 1;
 
 			// The lever is drawn at half the frame size, offset by a quarter, so it is centred at
-			// rest. Each axis unit moves it 1.8 quarters. Example: a width of 200 gives inS 50, a
+			// rest. Each axis unit moves it 1.8 quarters. Example: a width of 200 gives insetX 50, a
 			// 100-wide lever at x + 50, and a 90-pixel shift at full right.
-			float inS = pad.drawArea.width * 0.25f;
-			float inS2 = pad.drawArea.height * 0.25f;
+			float insetX = pad.drawArea.width * 0.25f;
+			float insetY = pad.drawArea.height * 0.25f;
 
-			GUI.Label(new Rect(pad.drawArea.x + inS + (inS * 1.8f) * pad.GetAxis(VJAxis.Horizontal),
-				(pad.drawArea.y + inS2) - (inS2 * 1.8f) * pad.GetAxis(VJAxis.Vertical),
+			GUI.Label(new Rect(pad.drawArea.x + insetX + (insetX * 1.8f) * pad.GetAxis(VJAxis.Horizontal),
+				(pad.drawArea.y + insetY) - (insetY * 1.8f) * pad.GetAxis(VJAxis.Vertical),
 				pad.drawArea.width * 0.5f,
 				pad.drawArea.height * 0.5f), pad.analogPadLever);
 
-			GUI.depth = tempFontSize;
+			GUI.depth = previousDepth;
 
 		}
 
@@ -574,7 +574,7 @@ namespace ObvaZo.VJoy
 			if (button.drawArea.y >= Screen.height
 				&& (button.anchorPoint == VJAnchorPoint.BottomLeft || button.anchorPoint == VJAnchorPoint.BottomCenter || button.anchorPoint == VJAnchorPoint.BottomRight)) return;
 
-			int tempFontSize = GUI.depth;
+			int previousDepth = GUI.depth;
 			GUI.depth = startingGUILayer;
 
 			GUI.Label(button.drawArea, button.appearance);
@@ -592,7 +592,7 @@ namespace ObvaZo.VJoy
 				skin.label.alignment = alignment;
 			}
 
-			GUI.depth = tempFontSize;
+			GUI.depth = previousDepth;
 
 		}
 
@@ -616,12 +616,12 @@ namespace ObvaZo.VJoy
 				&& (toggle.anchorPoint == VJAnchorPoint.BottomLeft || toggle.anchorPoint == VJAnchorPoint.BottomCenter || toggle.anchorPoint == VJAnchorPoint.BottomRight)) return;
 
 
-			int tempFontSize = GUI.depth;
+			int previousDepth = GUI.depth;
 			GUI.depth = startingGUILayer;
 			GUI.Label(toggle.drawArea, toggle.status == true ? toggle.appearanceON : toggle.appearanceOFF);
 
 
-			GUI.depth = tempFontSize;
+			GUI.depth = previousDepth;
 
 		}
 
@@ -1097,8 +1097,8 @@ namespace ObvaZo.VJoy
 				// A release counts only if the position recorded at release lay inside the
 				// draw area. Edges are inclusive here, and y is flipped from touch space to GUI
 				// space.
-				bool q = _pressedLastFrame && _pressedNow == false;
-				if (q == false) return false;
+				bool released = _pressedLastFrame && _pressedNow == false;
+				if (released == false) return false;
 
 				return _touchCoords.x >= _drawArea.x && _touchCoords.x <= _drawArea.x + _drawArea.width
 					&& Screen.height - _touchCoords.y >= _drawArea.y && Screen.height - _touchCoords.y <= _drawArea.y + _drawArea.height;
