@@ -13,7 +13,7 @@ public class EffectsTests
     }
 
     [Fact]
-    public void G17_SoundEndsItsObjectDestroyerTakesWhatEntersGuiStylesAndTexturesSwapUnderThePointer()
+    public void SoundEndsItsObjectDestroyerTakesWhatEntersGuiStylesAndTexturesSwapUnderThePointer()
     {
         Host.Reset();
         Texture2D normal = new Texture2D(8, 8), over = new Texture2D(8, 8);
@@ -58,7 +58,7 @@ public class EffectsTests
     }
 
     [Fact]
-    public void G18_TerrainScrollsAndLoopsCameraFollowsWithDampingRingSpins()
+    public void TerrainScrollsAndLoopsCameraFollowsWithDampingRingSpins()
     {
         Host.Reset();
         TerrainControl terrain = null;
@@ -91,7 +91,7 @@ public class EffectsTests
     }
 
     [Fact]
-    public void G19_ConstraintsCancelLockedAxesAndAClickLaunchesAMissileThatDestroysAnEnemy()
+    public void ConstraintsCancelLockedAxesAndAClickLaunchesAMissileThatDestroysAnEnemy()
     {
         Host.Reset();
         Rigidbody constrained = null;

@@ -39,7 +39,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G1_GameplayStartsWithTheChosenAircraftAndEverythingInPlace()
+    public void GameplayStartsWithTheChosenAircraftAndEverythingInPlace()
     {
         UIController ui = Game.Gameplay(2);
         Assert.Equal(new Vector3(2f, 2f, 1f).ToString(), Panel("PanelControl").transform.localScale.ToString());
@@ -60,7 +60,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G2_MouseOrPadMovesTheAircraftWithinItsBoundsAndTiltsIt()
+    public void MouseOrPadMovesTheAircraftWithinItsBoundsAndTiltsIt()
     {
         Game.Gameplay(1);
         Host.SetAxis("Mouse X", 1f);
@@ -87,7 +87,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G3_Fire1FiresABulletEach034SecondsThatFliesRight()
+    public void Fire1FiresABulletEach034SecondsThatFliesRight()
     {
         UIController ui = Game.Gameplay(1);
         Host.SetButton("Fire1", true);
@@ -108,7 +108,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G4_Fire2ReleasesTheFrontRocketOnceEachHalfSecondUntilNoneAreLeft()
+    public void Fire2ReleasesTheFrontRocketOnceEachHalfSecondUntilNoneAreLeft()
     {
         Game.Gameplay(1);
         player aircraft = Game.Player();
@@ -132,7 +132,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G5_TheAttackSendsTenEnemiesThenTheBossAndHoldsWhilePaused()
+    public void TheAttackSendsTenEnemiesThenTheBossAndHoldsWhilePaused()
     {
         UIController ui = Game.Gameplay(1);
         ui.GamePause();
@@ -157,7 +157,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G6_EnemyDriftsLeftFollowsTheHeightAndFiresLeft()
+    public void EnemyDriftsLeftFollowsTheHeightAndFiresLeft()
     {
         Game.Gameplay(1);
         GameObject foe = Game.WaitFor("enemy", 4f);
@@ -173,7 +173,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G7_BulletsWearAnEnemyDownAndKillItAndARocketKillsOutright()
+    public void BulletsWearAnEnemyDownAndKillItAndARocketKillsOutright()
     {
         UIController ui = Game.Gameplay(1);
         GameObject foe = Game.WaitFor("enemy", 4f);
@@ -194,7 +194,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G8_TheBossParksFollowsFiresAndDiesToBulletsAfterARocket()
+    public void TheBossParksFollowsFiresAndDiesToBulletsAfterARocket()
     {
         UIController ui = Game.Gameplay(1);
         GameObject boss = Game.Spawn(Attack().bigEnemy, new Vector3(4.5f, 1.5f, 0f));
@@ -226,7 +226,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G9_BonusesRestoreRocketsHealthAndLivesAndSpeedUpFiringForTenSeconds()
+    public void BonusesRestoreRocketsHealthAndLivesAndSpeedUpFiringForTenSeconds()
     {
         UIController ui = Game.Gameplay(1);
         player aircraft = Game.Player();
@@ -256,7 +256,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G10_CapsuleShieldsForTenSecondsWithCountDown2()
+    public void CapsuleShieldsForTenSecondsWithCountDown2()
     {
         Game.Gameplay(1);
         player aircraft = Game.Player();
@@ -277,7 +277,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G11_EnemyBulletsWearTheAircraftDownAndRammingExplodesBoth()
+    public void EnemyBulletsWearTheAircraftDownAndRammingExplodesBoth()
     {
         UIController ui = Game.Gameplay(1);
         player aircraft = Game.Player();
@@ -300,7 +300,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G12_DeathStopsTheAttackTakesALifeAndContinueBringsANewAircraft()
+    public void DeathStopsTheAttackTakesALifeAndContinueBringsANewAircraft()
     {
         UIController ui = Game.Gameplay(1);
         HitAircraft(Bonus("capsuleBonus"));
@@ -331,7 +331,7 @@ public class GameplayTests
     [InlineData(5, "High Score 10", true)]
     [InlineData(10, "High Score 10", false)]
     [InlineData(20, "High Score 20", false)]
-    public void G13_GameOverShowsTheScoresAndSavesOnlyAHigherOne(int saved, string high, bool published)
+    public void GameOverShowsTheScoresAndSavesOnlyAHigherOne(int saved, string high, bool published)
     {
         UIController ui = Game.Gameplay(1);
         PlayerPrefs.SetInt("airfighterhighscore", saved);
@@ -350,7 +350,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G14_PauseHidesThePlayAndStopsTheAttackAndResumeUndoesIt()
+    public void PauseHidesThePlayAndStopsTheAttackAndResumeUndoesIt()
     {
         UIController ui = Game.Gameplay(1);
         int ads = Host.log.FindAll(line => line == "Ads: interstitial shown").Count;
@@ -370,7 +370,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G15_SoundButtonSwitchesAndSavesTheVolumeForTheNextStart()
+    public void SoundButtonSwitchesAndSavesTheVolumeForTheNextStart()
     {
         UIController ui = Game.Gameplay(1);
         ui.OnSoundButtonClick();
@@ -392,7 +392,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G16_ButtonsLoadLevelsAndReachTheAdsLeaderboardAndStore()
+    public void ButtonsLoadLevelsAndReachTheAdsLeaderboardAndStore()
     {
         UIController ui = Game.Gameplay(1);
         ui.OnMoreGames();

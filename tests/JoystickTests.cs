@@ -66,7 +66,7 @@ public class JoystickTests
     }
 
     [Fact]
-    public void V1_TouchInsideTheFixedPadBindsItAndMovingSetsTheAxes()
+    public void TouchInsideTheFixedPadBindsItAndMovingSetsTheAxes()
     {
         // Pad at (100, 340) 200x200 from the top left of a 960x640 screen: its centre is (200, 200) in touch space.
         VirtualJoystick joystick = Joystick(new[] { Pad("Move", VJDrawMode.AlwaysShow, new Rect(100, 340, 200, 200)) },
@@ -83,7 +83,7 @@ public class JoystickTests
     }
 
     [Fact]
-    public void V1_PopUpPadBindsAnywhereOnItsHalfButNotOverAFixedControl()
+    public void PopUpPadBindsAnywhereOnItsHalfButNotOverAFixedControl()
     {
         VirtualJoystick.AnalogPad look = Pad("Look", VJDrawMode.PopUpRight, new Rect(0, 0, 100, 100));
         look.anchorPoint = VJAnchorPoint.Center;
@@ -115,7 +115,7 @@ public class JoystickTests
     [InlineData(860f, TouchPhase.Moved, "DH,H,H,U,")]
     [InlineData(500f, TouchPhase.Moved, "DH,H,H,,")]
     [InlineData(850f, TouchPhase.Stationary, "DH,H,H,U,")]
-    public void V2_ButtonIsDownInTheFrameItIsPressedAndUpOnlyWhenReleasedInside(float lastX, TouchPhase phase, string expected)
+    public void ButtonIsDownInTheFrameItIsPressedAndUpOnlyWhenReleasedInside(float lastX, TouchPhase phase, string expected)
     {
         VirtualJoystick joystick = Joystick(new VirtualJoystick.AnalogPad[0], new[] { Button("Fire", new Rect(800, 50, 100, 100)) }, new VirtualJoystick.Toggle[0]);
         ButtonProbe probe = null;
@@ -133,7 +133,7 @@ public class JoystickTests
     [InlineData(630f, TouchPhase.Moved, true)]
     [InlineData(300f, TouchPhase.Moved, false)]
     [InlineData(640f, TouchPhase.Stationary, true)]
-    public void V3_ToggleFlipsOnlyWhenReleasedInside(float lastX, TouchPhase phase, bool status)
+    public void ToggleFlipsOnlyWhenReleasedInside(float lastX, TouchPhase phase, bool status)
     {
         VirtualJoystick joystick = Joystick(new VirtualJoystick.AnalogPad[0], new VirtualJoystick.Button[0], new[] { Toggle("Mode", new Rect(600, 50, 80, 80)) });
         Touch(0, 640, 550, TouchPhase.Began);
@@ -145,7 +145,7 @@ public class JoystickTests
     }
 
     [Fact]
-    public void V4_OnGUIDrawsPadLeverButtonTagAndToggleAndNothingWhenTurnedOff()
+    public void OnGUIDrawsPadLeverButtonTagAndToggleAndNothingWhenTurnedOff()
     {
         VirtualJoystick joystick = Joystick(new[] { Pad("Move", VJDrawMode.AlwaysShow, new Rect(100, 340, 200, 200)) },
             new[] { Button("Fire", new Rect(800, 50, 100, 100)), Button("Far", new Rect(900, 50, 100, 100)) },

@@ -7,7 +7,7 @@ public class MenuTests
     static float Bar(string name) { return Game.Find<UISlider>(name).value; }
 
     [Fact]
-    public void M1_MenuOpensScaledWithPlane1SpinningAndAnAd()
+    public void MenuOpensScaledWithPlane1SpinningAndAnAd()
     {
         Game.Menu();
         Assert.Equal(new Vector3(2f, 2f, 1f).ToString(), GameObject.Find("PanelControl").transform.localScale.ToString());
@@ -22,7 +22,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_ClickOnAPlaneChoosesItAndAClickOnNothingChangesNothing()
+    public void ClickOnAPlaneChoosesItAndAClickOnNothingChangesNothing()
     {
         Game.Menu();
         Host.Build(() =>
@@ -57,7 +57,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_OneTouchOnAPlaneChoosesItOnAPhoneAndTwoTouchesAreIgnored()
+    public void OneTouchOnAPlaneChoosesItOnAPhoneAndTwoTouchesAreIgnored()
     {
         Game.Menu();
         Host.SetPlatform(RuntimePlatform.Android);
@@ -73,7 +73,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_StartGameShowsLoadingAndLoadsGameplayWithTheChoice()
+    public void StartGameShowsLoadingAndLoadsGameplayWithTheChoice()
     {
         MenuControl menu = Game.Menu();
         Game.Click(Levels.MenuScreenPoint(new Vector3(0f, 0f, 0f)));
