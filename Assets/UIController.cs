@@ -204,7 +204,7 @@ public class UIController : MonoBehaviour
         {
             this.playerHighScore = this.playerScore;
             PlayerPrefs.SetInt("airfighterhighscore", this.playerScore);
-            MasterCenter_IOS.Instance.Leaderboard_Publish((long) this.playerHighScore);
+            MasterCenter_IOS.Instance.Leaderboard_Publish(this.playerHighScore);
         }
         ((UILabel) this.YourScoreLabel.GetComponent(typeof(UILabel))).text = "Your Score " + this.playerScore;
         ((UILabel) this.HighScoreLabel.GetComponent(typeof(UILabel))).text = "High Score " + this.playerHighScore;
